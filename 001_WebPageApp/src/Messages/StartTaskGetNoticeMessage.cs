@@ -1,0 +1,6 @@
+namespace WebPageApp.Messages
+{
+    public class StartTaskGetNoticeMessage
+    {
+    }
+}
