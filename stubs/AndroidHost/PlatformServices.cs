@@ -1,12 +1,9 @@
 // Stand-in for Xamarin.Forms' Android platform services, which a phone supplies and this machine
-// can't: only what Application and the app's pages reach here. Nothing is drawn; Host prints
-// what the screen would show.
+// can't: only what Application and the app's pages reach here; the rest is not supported.
+// Nothing is drawn; Host prints what the screen would show.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -28,9 +25,9 @@ namespace WebPageApp.Droid
 
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
-        public string GetHash(string input) => GetMD5Hash(input);
+        public string GetHash(string input) => throw new NotSupportedException();
 
-        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input)));
+        public string GetMD5Hash(string input) => throw new NotSupportedException();
 
         public Color GetNamedColor(string name) => Color.Default;
 
@@ -38,19 +35,15 @@ namespace WebPageApp.Droid
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
 
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
         public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
 
-        public void OpenUriAction(Uri uri) => Console.WriteLine($"open: {uri}");
+        public void OpenUriAction(Uri uri) => throw new NotSupportedException();
 
-        public void QuitApplication() => Environment.Exit(0);
+        public void QuitApplication() => throw new NotSupportedException();
 
-        public void StartTimer(TimeSpan interval, Func<bool> callback)
-        {
-            Timer timer = null;
-            timer = new Timer(_ => { if (!callback()) timer.Dispose(); }, null, interval, interval);
-        }
+        public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
     }
 
     public class SystemResourcesProvider : ISystemResourcesProvider
