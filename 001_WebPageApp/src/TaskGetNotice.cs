@@ -69,6 +69,11 @@ namespace WebPageApp
             {
                 return;
             }
+            catch (OperationCanceledException) when (!token.IsCancellationRequested)
+            {
+                // The site did not answer within the client's timeout.
+                return;
+            }
             if (notice.Length == 0 || notice == CrossSettings.Current.GetValueOrDefault("LastNotice", string.Empty))
                 return;
             CrossSettings.Current.AddOrUpdateValue("LastNotice", notice);

@@ -12,6 +12,9 @@ namespace WebPageApp.Droid
 		{
 			base.OnCreate(savedInstanceState);
 			global::Xamarin.Forms.Forms.Init(this, savedInstanceState);
+			// From Android 13 an app that targets it posts notifications only once the user allows them.
+			if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu)
+				RequestPermissions(new[] { global::Android.Manifest.Permission.PostNotifications }, 0);
 			LoadApplication(new App());
 		}
 	}

@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
 
 namespace Plugin.Settings
@@ -47,7 +48,9 @@ namespace Plugin.Settings
                 settings.Elements("value").Where(e => (string)e.Attribute("key") == key).Remove();
                 settings.Add(new XElement("value", new XAttribute("key", key), value));
                 Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-                settings.Save(FilePath);
+                // Line ends are written as entities, so that a value is read back as it was written.
+                using (var writer = XmlWriter.Create(FilePath, new XmlWriterSettings { Indent = true, NewLineHandling = NewLineHandling.Entitize }))
+                    settings.Save(writer);
                 return true;
             }
         }

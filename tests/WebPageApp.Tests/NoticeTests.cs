@@ -65,7 +65,7 @@ namespace WebPageApp.Tests
         [Fact]
         public void TheSameNoticeTwiceNotifiesOnce()
         {
-            site.Notice = "Closed on Monday";
+            site.Notice = "Closed on Monday\r\nOpen on Sunday";
             var app = LaunchOnSite(site.Url);
             app.SendSleep();
             WaitFor("notification: New notice: Closed on Monday");
@@ -109,6 +109,23 @@ namespace WebPageApp.Tests
 
             using (var later = new TestSite(port) { Notice = "Closed on Monday" })
                 WaitFor("notification: New notice: Closed on Monday", 40);
+        }
+
+        [Fact]
+        public void PollingGoesOnAfterASiteThatDoesNotAnswer()
+        {
+            var hold = new TaskCompletionSource();
+            site.Hold = hold.Task;
+            site.Notice = "Closed on Monday";
+            var app = LaunchOnSite(site.Url);
+            app.SendSleep();
+            site.WaitForRequests(1);
+
+            // Past HttpClient's 100 s timeout; the next poll comes 30 s after it.
+            Thread.Sleep(105000);
+            hold.SetResult();
+
+            WaitFor("notification: New notice: Closed on Monday", 40);
         }
     }
 }
